@@ -44,7 +44,7 @@ public class PlayerTextMove : MonoBehaviour {
             if (timer > 3.5f) {
                 textRect.localPosition = Vector2.Lerp(textRect.localPosition, Vector2.zero, Time.deltaTime * 10f);
                 // Alpha follows height: y=-500 gives 0, y=0 gives 1, y=-250 gives 0.5.
-                a = (textRect.localPosition.y - 500) / -500;
+                a = (textRect.localPosition.y + 500) / 500;
                 text.color = new Color(1, 1, 0, a);
                 // Lerp never reaches zero exactly, so "arrived" means within 10 units.
                 if (textRect.localPosition.y > -10f) {

@@ -38,7 +38,7 @@ public class TextMove : MonoBehaviour {
             if (timer > 2f) {
                 textRect.localPosition = Vector2.Lerp(textRect.localPosition, Vector2.zero, Time.deltaTime * 10f);
                 // Same mapping as the turn banner: y=-500 gives alpha 0, y=0 gives alpha 1.
-                a = (textRect.localPosition.y - 500) / -500;
+                a = (textRect.localPosition.y + 500) / 500;
                 color.a = a;
                 text.color = color;
                 if (textRect.localPosition.y > -10f) {
