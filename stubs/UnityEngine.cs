@@ -219,6 +219,8 @@ namespace UnityEngine {
 			}
 		}
 
+		public override string ToString () => $"({x:F2}, {y:F2}, {z:F2}, {w:F2})";
+
 		static float Degrees (double radians) {
 			var d = (float)(radians * 180 / Math.PI) % 360;
 			return d < 0 ? d + 360 : Math.Abs (d);
@@ -405,15 +407,16 @@ namespace UnityEngine {
 		public static List<GameObject> scene = new List<GameObject> ();
 		public static Action<int> loadScene;
 
-		// Each enabled behaviour on an active object gets Start once before its first Update.
+		// Each enabled behaviour on an active object gets Start once before its first Update, also
+		// when a Start of this frame activates it.
 		public static void Frame (float deltaTime) {
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
 			Input.NextFrame ();
 			var all = scene.SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ();
-			foreach (var b in all.Where (b => !b.started && b.isActiveAndEnabled)) {
-				b.started = true;
-				b.Send ("Start");
+			while (all.FirstOrDefault (b => !b.started && b.isActiveAndEnabled) is MonoBehaviour starting) {
+				starting.started = true;
+				starting.Send ("Start");
 			}
 			foreach (var b in all.Where (b => b.started && b.isActiveAndEnabled)) {
 				b.Send ("Update");
