@@ -24,8 +24,8 @@ public static class Scene0 {
 		return b;
 	}
 
-	static Text MakeText (string name, GameObject parent, string text, params Type[] types) {
-		var t = Make<Text> (name, parent, types);
+	static Text MakeText (string name, GameObject parent, string text) {
+		var t = Make<Text> (name, parent, typeof(RectTransform), typeof(Text));
 		t.text = text;
 		return t;
 	}
@@ -62,8 +62,8 @@ public static class Scene0 {
 		var list = Make<moveList> ("MoveList", start.gameObject, typeof(RectTransform), typeof(moveList));
 		list.background = bc.ruleBackground;
 		list.closePos = list.transform.localPosition = new Vector2 (0, -1000);
-		bc.ruleMask = MakeText ("RuleMask", list.gameObject, "rules", typeof(RectTransform), typeof(Text)).gameObject;
-		bc.infoMask = MakeText ("InfoMask", list.gameObject, "info", typeof(RectTransform), typeof(Text)).gameObject;
+		bc.ruleMask = MakeText ("RuleMask", list.gameObject, "rules").gameObject;
+		bc.infoMask = MakeText ("InfoMask", list.gameObject, "info").gameObject;
 		MakeButton ("RuleCloseButton", list.gameObject, bc.RuleCloseClick);
 
 		// 設定
@@ -77,14 +77,14 @@ public static class Scene0 {
 		}
 		MakeButton ("PlayersMinus", set.gameObject, () => bc.SetButton2Click (-1));
 		MakeButton ("PlayersPlus", set.gameObject, () => bc.SetButton2Click (1));
-		bc.setData2Text = MakeText ("PlayersText", set.gameObject, "2人", typeof(RectTransform), typeof(Text));
+		bc.setData2Text = MakeText ("PlayersText", set.gameObject, "2人");
 		MakeButton ("GameStartButton", set.gameObject, bc.GameStartClick, typeof(ScaleButtonArea));
 
 		// ゲーム画面
 		var banner = Make ("PlayersBackground", game.gameObject, typeof(RectTransform), typeof(Image));
 		var turn = Make<PlayerTextMove> ("PlayerText", banner, typeof(RectTransform), typeof(Text), typeof(PlayerTextMove));
 		turn.transform.localPosition = new Vector2 (0, -500);
-		turn.nowPlayer = MakeText ("NowPlayer", game.gameObject, "", typeof(RectTransform), typeof(Text));
+		turn.nowPlayer = MakeText ("NowPlayer", game.gameObject, "");
 		turn.PlayersBackground = bc.PlayersBackground = bc.playersBackground = center.PlayersBackground = pc.PlayersBackground = banner;
 		banner.SetActive (false);
 		center.fingerPos = Make<Image> ("FingerPos", game.gameObject, typeof(RectTransform), typeof(Image));
@@ -102,8 +102,8 @@ public static class Scene0 {
 		rc.restartButton = MakeButton ("RestartButton", rc.gameObject, bc.RestartButtonClick);
 		rc.reButtonImage = bc.restartControl = rc.reButton.GetComponent<Image> ();
 		rc.restartButtonImage = rc.restartButton.GetComponent<Image> ();
-		rc.reButtonText = MakeText ("ReButtonText", rc.reButton.gameObject, "Same settings", typeof(RectTransform), typeof(Text));
-		rc.restartButtonText = MakeText ("RestartButtonText", rc.restartButton.gameObject, "New settings", typeof(RectTransform), typeof(Text));
+		rc.reButtonText = MakeText ("ReButtonText", rc.reButton.gameObject, "Same settings");
+		rc.restartButtonText = MakeText ("RestartButtonText", rc.restartButton.gameObject, "New settings");
 		MakeButton ("RedoButton", game.gameObject, bc.RestartCanvasOpen);
 		MakeButton ("RedoCloseButton", restart.gameObject, bc.RestartCanvasClose);
 		MakeButton ("RedoReButton", restart.gameObject, bc.ReButtonClick);
