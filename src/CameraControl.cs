@@ -95,11 +95,12 @@ public class CameraControl : MonoBehaviour {
 			if (axes == RotationAxes.MouseXAndY)
 			{
 				// deltaPosition is the finger's pixel movement since the last frame; 2 pixels at
-				// sensitivity 15 adds 30 degrees.
-				rotationX += Input.GetTouch(0).deltaPosition.x * sensitivityX;
+				// sensitivity 15 adds 30 degrees. With no touch (a mouse), the mouse axes stand in.
+				Vector2 delta = Input.touchCount > 0 ? Input.GetTouch(0).deltaPosition : new Vector2(Input.GetAxis ("Mouse X"), Input.GetAxis ("Mouse Y"));
+				rotationX += delta.x * sensitivityX;
 				//上で定義した関数の呼び出し
 				rotationX = ClampAngle (rotationX, minimumX, maximumX);
-				rotationY += Input.GetTouch(0).deltaPosition.y * sensitivityY;
+				rotationY += delta.y * sensitivityY;
 				rotationY = ClampAngle (rotationY, minimumY, maximumY);
 				Quaternion xQuaternion = Quaternion.AngleAxis (rotationX, Vector3.up);
 				Quaternion yQuaternion = Quaternion.AngleAxis (rotationY, -Vector3.right);

@@ -257,16 +257,18 @@ namespace UnityEngine {
 	}
 
 	// The host puts the finger down or lifts it (touching) and moves it (mousePosition); a frame
-	// turns that into a press, a hold and the move since the last frame.
+	// turns that into a press, a hold and the move since the last frame. With mouse set, the same
+	// press is a mouse button's, and there are no touches.
 	public static class Input {
-		public static bool touching;
+		public static bool touching, mouse;
 		public static Vector3 mousePosition;
 		static bool held, down;
 		static Vector3 last, delta;
 
 		public static bool GetMouseButton (int button) => held;
 		public static bool GetMouseButtonDown (int button) => down;
-		public static Touch GetTouch (int index) => new Touch { deltaPosition = delta };
+		public static int touchCount => held && !mouse ? 1 : 0;
+		public static Touch GetTouch (int index) => index < touchCount ? new Touch { deltaPosition = delta } : throw new ArgumentException ("Index out of bounds.");
 		public static float GetAxis (string axisName) => axisName == "Mouse X" ? delta.x : axisName == "Mouse Y" ? delta.y : 0;
 
 		internal static void NextFrame () {

@@ -16,6 +16,7 @@ public class JobTests {
 		SetData.setData2 = 2;
 		PointsControl.gameOver = PointsControl.trick = false;
 		PointsControl.trickPointNumber = -1;
+		Input.mouse = false;
 		Host.Boot ();
 	}
 
@@ -153,6 +154,10 @@ public class JobTests {
 		Assert.InRange (finger.color.a, 0.75f, 0.85f);
 		Do ("wait 1");
 		Assert.InRange (finger.color.a, 0f, 0.02f);
+		// A mouse drag has no touch to read.
+		Input.mouse = true;
+		Do ("drag -1 0 0.1");
+		Assert.Equal (0, center.eulerAngles.y, 0.01);
 	}
 
 	[Fact]
