@@ -227,7 +227,7 @@ public class ButtonControl : MonoBehaviour {
 		AutoCamera.autoCameraState = false;
 
 		//カメラの位置が回転後に余っている場合に0にする
-		GameObject.Find ("CameraCenter").transform.localRotation = Quaternion.Euler (0, 0, 0);
+		GameObject.Find ("CameraCenter").transform.localRotation = Quaternion.identity;
 
 		//各セットボタン1の選択によって当たり判定のRectの配置をランダムで決める
 		if (SetData.setData1 == 0) {
